@@ -1,11 +1,10 @@
 using System;
 using System.IO;
-using PriteTix.Framework.Util.Logging; 
 
 
 namespace PriteTix.Framework.Util.Logging
 {
-    public class LoggingWithLog4net: PriteTix.Framework.Util.Logging.ILogging
+    public class LoggingWithLog4net: ILogging
     {          
         private readonly log4net.ILog log;
 

@@ -5,7 +5,6 @@ using log4net;
 using log4net.Appender;
 using log4net.Config;
 using log4net.Core;
-using PriteTix.Framework.Util.Logging;
 using Xunit;
 
 namespace PriteTix.Framework.Util.Logging.Tests
