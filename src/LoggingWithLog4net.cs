@@ -37,10 +37,9 @@ namespace PriteTix.Framework.Util.Logging
         {
             // A relative path is resolved against the current working directory, which can differ
             // from the executable's folder.
-            FileInfo FichierConfiguration = new FileInfo(FileConfigName);
             // This replaces the process-wide log4net configuration with the given file. Loggers
             // already created by other wrappers use the new appenders from then on.
-            log4net.Config.XmlConfigurator.Configure(FichierConfiguration);            
+            log4net.Config.XmlConfigurator.Configure(new FileInfo(FileConfigName));
             log = log4net.LogManager.GetLogger(clefLogging);
         }     
 
